@@ -1,0 +1,61 @@
+using System;
+using System.Threading.Tasks;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using dalveTro.Domain.Entities;
+using dalveTro.Shared.ViewModels;
+
+namespace dalveTro.Shared.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PesquisarView : ContentPage
+    {
+         public PesquisarView()
+        {
+            InitializeComponent();
+        }
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // The box gets focus so typing starts a search at once.
+            Buscar.Focus();
+        }
+        async void Pesquisar(object sender, EventArgs e)
+        {
+            var oCoiso = e as TextChangedEventArgs;
+
+            // Empty text clears the list without searching.
+            if(oCoiso.NewTextValue == "")
+            {
+                lista.BeginRefresh();
+                lista.ItemsSource = null;
+                lista.EndRefresh();
+            }else if(oCoiso.NewTextValue != oCoiso.OldTextValue)
+            {
+                var oItem = (Entry)sender;
+                var lViewModel = ((PesquisarViewModel)BindingContext);
+                lista.BeginRefresh();
+                lViewModel.PesquisarCommand.Execute(oCoiso.NewTextValue);
+                // Videos is read only after the command has run, so the list shows what the search
+                // left there.
+                lista.ItemsSource = lViewModel.Videos;
+                lista.EndRefresh();
+            }
+        }
+        async void OnItemSelected(object sender, SelectedItemChangedEventArgs args)
+        {
+            var item = args.SelectedItem as Video;
+
+            // Clearing SelectedItem below raises this event again with null; returning here stops
+            // a second open.
+            if (item == null)
+                return;
+            (BindingContext as PesquisarViewModel).CommandAbrirItemCommand.Execute(item);
+
+            // Manually deselect item.
+            await Task.Delay(500);
+            lista.SelectedItem = null;
+        }
+    }
+}

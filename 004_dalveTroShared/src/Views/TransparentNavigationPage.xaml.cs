@@ -1,0 +1,39 @@
+using System;
+using dalveTro.Shared.Helper;
+using Xamarin.Forms;
+
+namespace dalveTro.Shared.Views
+{
+	public partial class TranspatentNavigationPage : NavigationPage
+	{
+		public TranspatentNavigationPage ()
+		{
+			InitializeComponent ();
+		}
+
+		/// <summary>
+		/// Only this constructor subscribes. A page built with the parameterless one ignores
+		/// ToolbarColor, BackButtonVisible and NavigationBarVisible.
+		/// </summary>
+		public TranspatentNavigationPage(Page root) : base(root)
+        {
+            InitializeComponent();
+
+            FormsToolkit.MessagingService.Current.Subscribe<Color>("ToolbarColor", (page, color) =>
+            {
+                BarBackgroundColor = color;
+            });
+
+            FormsToolkit.MessagingService.Current.Subscribe<bool>("BackButtonVisible", (page, visible) =>
+            {
+                // This targets the navigation page itself, not the page on top of its stack.
+                SetHasBackButton(this, visible);
+            });
+
+            FormsToolkit.MessagingService.Current.Subscribe<bool>("NavigationBarVisible", (page, visible) =>
+            {
+                NavigationPage.SetHasNavigationBar(this, visible);
+            });
+        }
+	}
+}
