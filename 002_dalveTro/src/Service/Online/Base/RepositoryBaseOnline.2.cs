@@ -7,6 +7,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
+using dalveTro.Domain.Constants;
 using dalveTro.Service.Online.Contracts;
 using Newtonsoft.Json;
 
@@ -39,7 +40,7 @@ namespace dalveTro.Service.Online.Base
         {
             get {
                 var httpClient = new HttpClient(new HttpClientHandler());
-                httpClient.BaseAddress = new Uri("https://videos-api.example/api/");
+                httpClient.BaseAddress = new Uri(Configuracao.UrlApi);
                 httpClient.DefaultRequestHeaders.Clear();
                 // Accept is the only default header; Clear runs first so the list holds just the
                 // JSON media type.

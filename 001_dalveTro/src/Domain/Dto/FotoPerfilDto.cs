@@ -1,0 +1,13 @@
+using System;
+
+namespace dalveTro.Domain.Dto
+{
+    /// <summary>
+    /// FotoPerfilDto.
+    /// </summary>
+    public class FotoPerfilDto
+    {
+        public int IdUsuario { get; set; }
+        public string Foto { get; set; }
+    }
+}

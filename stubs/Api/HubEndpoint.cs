@@ -1,0 +1,9 @@
+namespace Api
+{
+    public static class HubEndpoint
+    {
+        public static void Map(WebApplication app)
+        {
+        }
+    }
+}

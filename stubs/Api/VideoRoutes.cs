@@ -1,0 +1,9 @@
+namespace Api
+{
+    public static class VideoRoutes
+    {
+        public static void Map(RouteGroupBuilder api)
+        {
+        }
+    }
+}
