@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System;
 using dalveTro.Domain.Constants;
 using Newtonsoft.Json;
-using dalveTro.Infra.Repository.Online.Factory;
 using Microsoft.AspNet.SignalR.Client;
 using dalveTro.Service.Online.Contracts.Specifics;
 using dalveTro.Service.Online;
@@ -172,7 +171,8 @@ namespace dalveTro.Shared
         Task InitNavigation()
         {
 
-            var navigationService = Locator.Instance.Resolve<INavigationService>();
+            navigationService = Locator.Instance.Resolve<INavigationService>();
+            usuarioService = Locator.Instance.Resolve<IUsuarioServiceOnline>();
             return navigationService.InitializeAsync();
         }
 

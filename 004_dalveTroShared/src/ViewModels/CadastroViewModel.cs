@@ -1,6 +1,5 @@
 using dalveTro.Domain.Entities;
 using dalveTro.Service.Online.Contracts.Specifics;
-using dalveTro.Shared.Components;
 using dalveTro.Shared.ViewModels.Base;
 using dalveTro.Shared.ViewModels.Plano;
 using System;

@@ -1,11 +1,7 @@
 using dalveTro.Shared.Controls;
-using dalveTro.Shared.Dialogs;
-using dalveTro.Shared.Helper;
 using dalveTro.Shared.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using FFImageLoading.Forms;
-using FFImageLoading;
 using dalveTro.Shared.Services.Navigation;
 
 namespace dalveTro.Shared.Views

@@ -2,7 +2,6 @@ using dalveTro.Shared.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using dalveTro.Shared.Helper;
 
 namespace dalveTro.Shared.Views
 {

@@ -1,5 +1,4 @@
 using System;
-using dalveTro.Shared.Helper;
 using Xamarin.Forms;
 
 namespace dalveTro.Shared.Views
@@ -13,7 +12,7 @@ namespace dalveTro.Shared.Views
 
 		/// <summary>
 		/// Only this constructor subscribes. A page built with the parameterless one ignores
-		/// ToolbarColor, BackButtonVisible and NavigationBarVisible.
+		/// ToolbarColor, BackButtonVisible and ChangeToolbar.
 		/// </summary>
 		public TranspatentNavigationPage(Page root) : base(root)
         {
@@ -30,9 +29,9 @@ namespace dalveTro.Shared.Views
                 SetHasBackButton(this, visible);
             });
 
-            FormsToolkit.MessagingService.Current.Subscribe<bool>("NavigationBarVisible", (page, visible) =>
+            FormsToolkit.MessagingService.Current.Subscribe<bool>("ChangeToolbar", (page, visible) =>
             {
-                NavigationPage.SetHasNavigationBar(this, visible);
+                NavigationPage.SetHasNavigationBar(CurrentPage, visible);
             });
         }
 	}

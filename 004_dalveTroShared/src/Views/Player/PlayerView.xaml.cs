@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using dalveTro.Shared.Views.Base;
 
 namespace dalveTro.Shared.Views.Player
 {

@@ -1,5 +1,3 @@
-using dalveTro.Domain.Model;
-using dalveTro.Infra.Repository;
 using dalveTro.Shared.ViewModels;
 using Microsoft.AspNet.SignalR.Client;
 using Xamarin.Forms;
