@@ -9,6 +9,5 @@ namespace dalveTro.Domain.Entities
     {
         public int IdServico { get; set; }
         public int IdUsuario { get; set; }
-        public string Nome { get; set; }
     }
 }

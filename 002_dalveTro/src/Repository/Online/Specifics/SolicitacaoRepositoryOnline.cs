@@ -247,12 +247,12 @@ namespace dalveTro.Repository.Online.Specifics
         }
 
         /// <summary>
-        /// Builds an absolute URL with a fixed host rather than the client's base address, e.g.
+        /// Builds an absolute URL on the API's base address, e.g.
         /// ".../api/foto/solicitacao/8/a.jpg"; the file name is not escaped.
         /// </summary>
         public string GetFotoSolicitacaoSrc(int idSolicitacao, string file)
         {
-            return "http://videoapi.example/api/" + GetFotosSolicitacaoSrcPath + "/" + idSolicitacao + "/" + file;
+            return dalveTro.Domain.Constants.Configuracao.UrlApi + GetFotosSolicitacaoSrcPath + "/" + idSolicitacao + "/" + file;
         }
 
         #endregion
