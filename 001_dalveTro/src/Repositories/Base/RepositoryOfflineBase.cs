@@ -104,10 +104,10 @@ namespace dalveTro.Repositories.Base
         /// <returns></returns>
         public virtual TEntity GetById(params object[] id)
         {
-            // The id values are passed to FindAsync as the primary key. The call blocks until the
-            // lookup finishes.
+            // The first id value is passed to FindAsync as the primary key. The call blocks until
+            // the lookup finishes.
             return _connection
-                .FindAsync<TEntity>(id)
+                .FindAsync<TEntity>(id[0])
                 .Result;
         }
 

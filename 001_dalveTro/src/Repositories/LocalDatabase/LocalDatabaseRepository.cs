@@ -1,8 +1,11 @@
+[assembly: Xamarin.Forms.Dependency(typeof(dalveTro.Repositories.LocalDatabase.LocalDatabaseRepository))]
+
 namespace dalveTro.Repositories.LocalDatabase
 {
     using System.IO;
     using Contracts.Repository.Offline.Config;
     using Contracts.Repository.Offline.LocalDatabase;
+    using Domain.Entities;
     using SQLite.Net;
     using SQLite.Net.Async;
     using Xamarin.Forms;
@@ -37,6 +40,7 @@ namespace dalveTro.Repositories.LocalDatabase
                     // The factory returns the same locked connection every time, so all async
                     // calls share one SQLite connection.
                     _connection = new SQLiteAsyncConnection(() => cwLock);
+                    CreateTables();
                 }
 
                 return _connection;
@@ -50,6 +54,7 @@ namespace dalveTro.Repositories.LocalDatabase
         /// </summary>
         public void CreateTables()
         {
+            Connection.CreateTableAsync<Solicitacao>().Wait();
         }
         #endregion
     }
