@@ -76,7 +76,7 @@ namespace dalveTro.Tests
         public async Task Payment_session_then_Pagar_refused_until_paid()
         {
             var pagamento = new TransacaoCCPagSeguroDto { SessionId = await _service.GetPaymentSession(), IdUsuario = (await Novo()).Id, NumeroCartao = "4111111111111111" };
-            Assert.False(string.IsNullOrEmpty(pagamento.SessionId));
+            Assert.Equal(TestApi.Url + "api/Pagamento/creditcardview/" + pagamento.SessionId, _service.GetCreditCardView(pagamento.SessionId));
             var ex = await Assert.ThrowsAsync<HttpRequestException>(() => _service.Pagar(pagamento));
             Assert.Equal("Ocorreu um erro na solicitação, tente novamente", ex.Message);
             UsuarioRoutes.MarcarPago(pagamento.IdUsuario);

@@ -118,13 +118,13 @@ namespace dalveTro.Infra.Repository.Online.Specifics
         }
 
         /// <summary>
-        /// Builds an absolute address by hand rather than from _httpClient's base address, so this
-        /// host must be changed along with it. SessionId goes in unescaped, e.g. session "abc"
+        /// Builds an absolute address on the API's base address. SessionId goes in unescaped, e.g.
+        /// session "abc"
         /// gives ".../Pagamento/creditcardview/abc".
         /// </summary>
         public string GetCreditCardView(string SessionId)
         {
-            return "http://service.example/api/" + CreditCardViewPath + "/" + SessionId;
+            return dalveTro.Domain.Constants.Configuracao.UrlApi + CreditCardViewPath + "/" + SessionId;
         }
 
         /// <summary>
