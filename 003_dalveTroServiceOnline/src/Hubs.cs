@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using dalveTro.Domain.Constants;
 using Microsoft.AspNet.SignalR.Client;
 
@@ -21,11 +22,36 @@ namespace dalveTro.Service.Online
 
         public static void Initialize()
         {
-            Connection = new HubConnection(Configuracao.UrlHub);
+            var connection = new HubConnectionIniciada(Configuracao.UrlHub);
+            Connection = connection;
             SFHubProxy = Connection.CreateHubProxy("SFHub");
             SFHubProxy.On("Desconectar", () => Desconectar?.Invoke());
             // Not awaited: an unreachable hub leaves the connection closed and the app runs on.
-            Connection.Start();
+            connection.Iniciando = Connection.Start();
+        }
+
+        /// <summary>
+        /// A hub connection whose sends (SFHubProxy.Invoke) wait for its start to end, so a call made
+        /// while it still connects goes out once connected.
+        /// </summary>
+        private class HubConnectionIniciada : HubConnection
+        {
+            public Task Iniciando = Task.CompletedTask;
+
+            public HubConnectionIniciada(string url) : base(url) { }
+
+            public override async Task Send(string data)
+            {
+                try
+                {
+                    await Iniciando;
+                }
+                catch (Exception)
+                {
+                    // A failed start leaves the connection closed: the send below reports it.
+                }
+                await base.Send(data);
+            }
         }
     }
 }
