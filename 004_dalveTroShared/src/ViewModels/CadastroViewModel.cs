@@ -173,10 +173,10 @@ namespace dalveTro.Shared.ViewModels
                     Voucher = Voucher
                 };
                 var usuario = await _usuarioService.Cadastro(us);
-                // The only success test is a positive Id on the returned user; the method does not
-                // check for a null result.
-                if (usuario.Id > 0)
+                // A refused sign-up (an e-mail already registered) comes back null.
+                if (usuario != null && usuario.Id > 0)
                 {
+                    App.User = usuario;
                     await Application.Current.MainPage.DisplayAlert("Sucesso!", "Cadasatro efetuado com sucesso!", "Ok");
                     await _navigationService.NavigateToAsync<Passo1ViewModel>();
                 }

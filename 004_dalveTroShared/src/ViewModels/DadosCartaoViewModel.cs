@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Windows.Input;
+using dalveTro.Domain.Dto;
+using dalveTro.Service.Online.Contracts.Specifics;
 using dalveTro.Shared.ViewModels.Base;
+using Newtonsoft.Json;
 using Xamarin.Forms;
 
 namespace dalveTro.Shared.ViewModels
@@ -11,6 +16,26 @@ namespace dalveTro.Shared.ViewModels
     /// </summary>
     public class DadosCartaoViewModel : ViewModelBase
     {
+        private IUsuarioServiceOnline _usuarioService;
+
+        /// <summary>
+        /// Cities by state, from the Estados.json shipped with the app (each state's capital).
+        /// </summary>
+        private Dictionary<string, List<string>> _cidadesPorEstado;
+
+        public DadosCartaoViewModel(IUsuarioServiceOnline usuarioService)
+        {
+            _usuarioService = usuarioService;
+
+            using (var reader = new StreamReader(typeof(DadosCartaoViewModel).Assembly.GetManifestResourceStream("Estados.json")))
+                _cidadesPorEstado = JsonConvert.DeserializeObject<Dictionary<string, List<string>>>(reader.ReadToEnd());
+
+            ValidadeMeses = Enumerable.Range(1, 12).Select(m => m.ToString("00")).ToList();
+            ValidadeAno = Enumerable.Range(DateTime.Today.Year, 15).Select(a => a.ToString()).ToList();
+            Estados = _cidadesPorEstado.Keys.ToList();
+            EstadoSelectedItem = 0;
+        }
+
         private string _nomeTitularCartao;
         public string NomeTitularCartao
         {
@@ -162,6 +187,12 @@ namespace dalveTro.Shared.ViewModels
             {
                 _estadoSelectedItem = value;
                 OnPropertyChanged(nameof(EstadoSelectedItem));
+                // A new state lists its cities and picks the first; the picker gives -1 while it has no items.
+                if (value >= 0)
+                {
+                    Cidades = _cidadesPorEstado[Estados[value]];
+                    CidadeSelectedItem = 0;
+                }
             }
         }
 
@@ -209,6 +240,45 @@ namespace dalveTro.Shared.ViewModels
             }
         }
 
-        public ICommand ContinuarCommand => new Command(() => { });
+        public ICommand ContinuarCommand => new Command(ContinuarAsync);
+
+        /// <summary>
+        /// Pays with the form's data in a new payment session, for the stored user. A refusal
+        /// alerts its message; a payment that goes through reads the user again and routes by
+        /// payment state.
+        /// </summary>
+        async void ContinuarAsync()
+        {
+            var idUsuario = App.User?.Id ?? 0;
+            try
+            {
+                await _usuarioService.Pagar(new TransacaoCCPagSeguroDto()
+                {
+                    SessionId = await _usuarioService.GetPaymentSession(),
+                    IdUsuario = idUsuario,
+                    NomeTitular = NomeTitularCartao,
+                    DataNascimento = DataNascimentoCobranca,
+                    CPF = CPFTitular,
+                    NumeroCartao = NumeroCartao,
+                    CVV = CVV,
+                    MesValidade = ValidadeMeses[MesValidadeSelectedItem],
+                    AnoValidade = ValidadeAno[AnoValidadeSelectedItem],
+                    Endereco = EndCobranca,
+                    Numero = NumCobranca,
+                    Bairro = BairroCobranca,
+                    Estado = Estados[EstadoSelectedItem],
+                    Cidade = Cidades[CidadeSelectedItem],
+                    CEP = CEPCobranca,
+                    Telefone = TelefoneCobranca
+                });
+            }
+            catch (Exception ex)
+            {
+                await Application.Current.MainPage.DisplayAlert("Ops!", ex.Message, "Ok");
+                return;
+            }
+
+            await App.IsAdimplente(await _usuarioService.UsuarioById(idUsuario), "Ops, algo deu errado!");
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace dalveTro.Domain.Dto
         public string SessionId { get; set; }
         public int IdUsuario { get; set; }
         public string NomeTitular { get; set; }
-        public string DataNascimento { get; set; }
+        public DateTime DataNascimento { get; set; }
         public string CPF { get; set; }
         public string NumeroCartao { get; set; }
         public string CVV { get; set; }
