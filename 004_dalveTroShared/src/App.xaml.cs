@@ -178,6 +178,9 @@ namespace dalveTro.Shared
 
         public static async Task GetFacebookDetailsRetorno(IUsuarioServiceOnline usuarioServiceOnline)
         {
+            FacebookDetails details = await usuarioServiceOnline.GetFacebookDetails();
+
+            await NavigateToProfile(details?.Id);
         }
 
         protected override void OnStart ()

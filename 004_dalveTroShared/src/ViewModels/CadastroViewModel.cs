@@ -199,10 +199,10 @@ namespace dalveTro.Shared.ViewModels
             if (id > 0)
             {
                 var usuario = await _usuarioService.UsuarioById(id);
-                // App.User is set before the Id is checked, so a failed lookup still replaces the
-                // current user.
+                // App.User is set before the Id is checked, so a failed lookup (null, or an empty
+                // user for an unknown id) still replaces the current user.
                 App.User = usuario;
-                if (usuario.Id > 0)
+                if (usuario?.Id > 0)
                 {
                     await _navigationService.NavigateToAsync<MainViewModel>(usuario);
                 }

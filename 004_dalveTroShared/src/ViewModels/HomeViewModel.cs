@@ -1,3 +1,6 @@
+using System.Threading.Tasks;
+using dalveTro.Domain.Entities;
+using dalveTro.Service.Online.Contracts.Specifics;
 using dalveTro.Shared.ViewModels.Base;
 
 namespace dalveTro.Shared.ViewModels
@@ -7,5 +10,21 @@ namespace dalveTro.Shared.ViewModels
     /// </summary>
     public class HomeViewModel : ViewModelBase
     {
+        private IUsuarioServiceOnline _usuarioService;
+
+        public HomeViewModel(IUsuarioServiceOnline usuarioService)
+        {
+            _usuarioService = usuarioService;
+        }
+
+        /// <summary>
+        /// Reads the user again by id and routes by its payment state, as a sign-in does.
+        /// </summary>
+        public override async Task InitializeAsync(object navigationData)
+        {
+            var usuario = await _usuarioService.UsuarioById(((Usuario)navigationData).Id);
+
+            await App.IsAdimplente(usuario ?? new Usuario(), "Não foi possível carregar seu perfil");
+        }
     }
 }

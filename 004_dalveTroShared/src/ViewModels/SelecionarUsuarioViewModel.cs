@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using dalveTro.Domain.Entities;
 using dalveTro.Shared.Services.Navigation;
@@ -28,6 +29,15 @@ namespace dalveTro.Shared.ViewModels
                 _profiles = value;
                 OnPropertyChanged(nameof(Profiles));
             }
+        }
+
+        /// <summary>
+        /// The profiles are the stored user.
+        /// </summary>
+        public override Task InitializeAsync(object navigationData)
+        {
+            Profiles = new List<Usuario> { App.User };
+            return base.InitializeAsync(navigationData);
         }
 
         public ICommand HomeCommand => new Command<Usuario>(async usuario => await _navigationService.NavigateToAsync<HomeViewModel>(usuario));
