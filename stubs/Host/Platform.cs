@@ -41,6 +41,9 @@ namespace Host
         /// <summary>An alert with a choice that no scripted answer met; Answer settles it.</summary>
         public static AlertArguments PendingAlert { get; private set; }
 
+        /// <summary>The main thread's loop, where the host runs one: BeginInvokeOnMainThread from another thread posts there.</summary>
+        public static SynchronizationContext MainThread { get; set; }
+
         /// <summary>
         /// Sets up the device: services, stored properties and offline store in dataDir. Clears
         /// the alerts, the answers and the pages on screen of any earlier run.
@@ -157,7 +160,13 @@ namespace Host
 
             public string RuntimePlatform => Device.Android;
 
-            public void BeginInvokeOnMainThread(Action action) => action();
+            public void BeginInvokeOnMainThread(Action action)
+            {
+                if (MainThread == null || SynchronizationContext.Current == MainThread)
+                    action();
+                else
+                    MainThread.Post(_ => action(), null);
+            }
 
             public Ticker CreateTicker() => new HostTicker();
 
