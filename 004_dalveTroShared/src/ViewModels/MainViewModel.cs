@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using dalveTro.Shared.ViewModels.Base;
 
 namespace dalveTro.Shared.ViewModels
@@ -7,14 +8,18 @@ namespace dalveTro.Shared.ViewModels
     /// </summary>
     public class MainViewModel : ViewModelBase
     {
-        public MainViewModel(MenuViewModel menu, DetailCategoriaViewModel detail)
+        public MainViewModel(MenuViewModel menu)
         {
             Menu = menu;
-            Detail = detail;
         }
 
         public MenuViewModel Menu { get; }
 
-        public DetailCategoriaViewModel Detail { get; }
+        public DetailCategoriaViewModel Detail => Menu.Detail;
+
+        public override Task InitializeAsync(object navigationData)
+        {
+            return Menu.InitializeAsync(navigationData);
+        }
     }
 }

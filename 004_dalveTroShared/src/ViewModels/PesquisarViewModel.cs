@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Windows.Input;
+using dalveTro.Domain.Dto;
 using dalveTro.Domain.Entities;
+using dalveTro.Service.Online.Contracts.Specifics;
 using dalveTro.Shared.Services.Navigation;
 using dalveTro.Shared.ViewModels.Base;
 using dalveTro.Shared.ViewModels.Player;
@@ -14,10 +16,12 @@ namespace dalveTro.Shared.ViewModels
     public class PesquisarViewModel : ViewModelBase
     {
         private INavigationService _navigationService;
+        private IVideosServiceOnline _videoService;
 
-        public PesquisarViewModel(INavigationService navigationService)
+        public PesquisarViewModel(INavigationService navigationService, IVideosServiceOnline videoService)
         {
             _navigationService = navigationService;
+            _videoService = videoService;
         }
 
         private IEnumerable<Video> _videos;
@@ -31,7 +35,10 @@ namespace dalveTro.Shared.ViewModels
             }
         }
 
-        public ICommand PesquisarCommand => new Command<string>(texto => { });
+        /// <summary>
+        /// Fills Videos with the videos whose title or description holds the text.
+        /// </summary>
+        public ICommand PesquisarCommand => new Command<string>(async texto => Videos = await _videoService.GetVideos(new PesquisarVideosDto { nomeDescricao = texto, idUsuario = App.User.Id }));
 
         public ICommand CommandAbrirItemCommand => new Command<Video>(async video => await _navigationService.NavigateToAsync<PlayerViewModel>(video));
 

@@ -37,8 +37,8 @@ namespace dalveTro.Shared.Views
                 var lViewModel = ((PesquisarViewModel)BindingContext);
                 lista.BeginRefresh();
                 lViewModel.PesquisarCommand.Execute(oCoiso.NewTextValue);
-                // Videos is read only after the command has run, so the list shows what the search
-                // left there.
+                // The search goes on after Execute returns; the list's TwoWay binding to Videos shows
+                // its results once they are set.
                 lista.ItemsSource = lViewModel.Videos;
                 lista.EndRefresh();
             }

@@ -116,7 +116,7 @@ namespace dalveTro.Shared.ViewModels.Player
             set
             {
                 _videoSource = value;
-                if (!_videoSource.StartsWith("http"))
+                if (_videoSource != null && !_videoSource.StartsWith("http"))
                 {
                     _videoSource = "http://" + _videoSource;
                 }
@@ -199,10 +199,11 @@ namespace dalveTro.Shared.ViewModels.Player
             if (navigationData is Video)
             {
                 Movie = (Video)navigationData;
-                // The playback address is taken from the service's copy of the video; SourceUrl is
-                // set afterwards so the player gets the prefixed address.
+                // The playback address is taken from the service's copy of the video, if the service
+                // gives one; SourceUrl is set afterwards so the player gets the prefixed address.
                 var video = await _videoService.GetVideo(Movie.Id);
-                Movie.Url = video.Url;
+                if (video != null)
+                    Movie.Url = video.Url;
                 SourceUrl = Movie.Url;
             }
             await base.InitializeAsync(navigationData);
