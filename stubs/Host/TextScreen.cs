@@ -116,12 +116,6 @@ namespace Host
                     Players.Add(player);
                     var model = player.viewModel;
                     Lines.Add($"{indent}video: {model?.SourceUrl ?? "(none)"}{(model?.Movie?.Titulo == null ? "" : $" \"{model.Movie.Titulo}\"")}, played {model?.tempoVideo ?? 0} s");
-                    if (model != null && model.ProximoVideo)
-                    {
-                        Lines.Add($"{indent}next video: {model.Movie?.Titulo} {model.Timer}  [Ir] [Cancelar]");
-                        Taps.Add(("Ir", () => { model.IrCommand.Execute(null); return true; }));
-                        Taps.Add(("Cancelar", () => { model.CancelarCommand.Execute(null); return true; }));
-                    }
                     return;
                 case FlowListView flow:
                     List(flow.FlowItemsSource, item => Text(flow.FlowColumnTemplate?.CreateContent(), item), item => flow.FlowPerformTap(item), indent);
