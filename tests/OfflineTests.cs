@@ -1,39 +1,20 @@
-using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using dalveTro.Contracts.Repository.Offline.Config;
 using dalveTro.Contracts.Repository.Offline.LocalDatabase;
 using dalveTro.Domain.Entities;
 using dalveTro.Repository.Offline.Specifics;
-using SQLite.Net.Interop;
-using SQLite.Net.Platform;
+using Host;
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Xunit;
 
 namespace dalveTro.Tests
 {
     public class OfflineTests
     {
-        private class TestConfig : IRepositoryConfig
-        {
-            public ISQLitePlatform Plataforma { get; } = new SQLitePlatformGeneric();
-            public string Diretorio { get; } = Directory.CreateTempSubdirectory().FullName;
-        }
-
-        /// <summary>Only what DependencyService reads with no device: the loaded assemblies, for their [Dependency] attributes.</summary>
-        public class AssembliesOnly : DispatchProxy
-        {
-            protected override object Invoke(MethodInfo method, object[] args) =>
-                method.Name == nameof(IPlatformServices.GetAssemblies) ? AppDomain.CurrentDomain.GetAssemblies() : throw new NotSupportedException(method.Name);
-        }
-
+        /// <summary>The repository as the app gets it, on a device whose data folder is new.</summary>
         private static SolicitacaoRepositoryOffline NewRepository()
         {
-            try { _ = Device.PlatformServices; }
-            catch (InvalidOperationException) { Device.PlatformServices = DispatchProxy.Create<IPlatformServices, AssembliesOnly>(); }
-            DependencyService.RegisterSingleton<IRepositoryConfig>(new TestConfig());
+            Platform.Init(Directory.CreateTempSubdirectory().FullName);
             return new SolicitacaoRepositoryOffline(DependencyService.Get<ILocalDatabaseRepository>(DependencyFetchTarget.NewInstance));
         }
 

@@ -119,8 +119,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
 
         /// <summary>
         /// Builds an absolute address on the API's base address. SessionId goes in unescaped, e.g.
-        /// session "abc"
-        /// gives ".../Pagamento/creditcardview/abc".
+        /// session "abc" gives ".../Pagamento/creditcardview/abc".
         /// </summary>
         public string GetCreditCardView(string SessionId)
         {
