@@ -49,17 +49,15 @@ namespace dalveTro.Tests
         }
 
         [Fact]
-        public void ChangeToolbar_hides_and_shows_the_bar_of_the_page_on_screen()
+        public void Inicio_colours_the_bar_and_keeps_it_with_Entrar()
         {
             Start();
             var inicio = Platform.Screen;
-            Assert.False(NavigationPage.GetHasNavigationBar(inicio));
 
-            ((InicioViewModel)inicio.BindingContext).EntrarCommand.Execute(null);
-
-            var login = Assert.IsType<LoginFacebookView>(Platform.Screen);
-            Assert.True(NavigationPage.GetHasNavigationBar(login));
-            Assert.False(NavigationPage.GetHasNavigationBar(inicio));
+            var navigation = Assert.IsType<TranspatentNavigationPage>(Application.Current.MainPage);
+            Assert.Equal(Color.Black, navigation.BarBackgroundColor);
+            Assert.True(NavigationPage.GetHasNavigationBar(inicio));
+            Assert.Equal("Entrar", Assert.Single(inicio.ToolbarItems).Text);
         }
     }
 }

@@ -71,8 +71,12 @@ namespace dalveTro.Tests
             var lista = pesquisar.FindByName<ListView>("lista");
             var buscar = pesquisar.FindByName<Entry>("Buscar");
 
-            buscar.Text = "de praia";
+            buscar.Text = "Chute & falta";
             await Until(() => lista.ItemsSource != null);
+            Assert.Empty((IEnumerable<Video>)lista.ItemsSource);
+
+            buscar.Text = "de praia";
+            await Until(() => ((IEnumerable<Video>)lista.ItemsSource).Any());
             Assert.Equal(new[] { 3, 5 }, ((IEnumerable<Video>)lista.ItemsSource).Select(v => v.Id));
 
             lista.SelectedItem = ((IEnumerable<Video>)lista.ItemsSource).Last();
@@ -96,11 +100,20 @@ namespace dalveTro.Tests
             Assert.Equal(esperado, (await Player(new Video { Id = id, Url = url })).SourceUrl);
         }
 
-        [Fact]
-        public async Task Leaving_the_player_saves_the_watched_time()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public async Task Leaving_the_player_saves_the_watched_time(bool terminouECancelou)
         {
-            await Player(new Video { Id = 5 });
+            var player = await Player(new Video { Id = 5 });
             ((PlayerView)Platform.Screen).FindByName<VideoPlayer>("player").viewModel.tempoVideo = 42;
+            if (terminouECancelou)
+            {
+                var contagem = player.ExibirJanelaProxVideo();
+                await Until(() => player.ProximoVideo);
+                player.CancelarCommand.Execute(null);
+                await contagem;
+            }
 
             await Application.Current.MainPage.Navigation.PopAsync();
 
@@ -113,24 +126,24 @@ namespace dalveTro.Tests
         [Fact]
         public async Task Next_video_countdown_Ir_plays_it_Cancelar_stops_and_none_after_the_last()
         {
-            var player = await Player(new Video { Id = 1 });
+            var player = await Player(new Video { Id = 2 });
 
             var contagem = player.ExibirJanelaProxVideo();
             await Until(() => player.ProximoVideo);
-            Assert.Equal(("https://videos.example/futebol/falta.jpg", "Próximo vídeo 10 seg."), (player.ImagemProximoVideo, player.Timer));
-            player.IrCommand.Execute(null);
+            Assert.Equal(("https://videos.example/futebol/praia.jpg", "Próximo vídeo 10 seg."), (player.ImagemProximoVideo, player.Timer));
+            player.CancelarCommand.Execute(null);
             await contagem;
-            Assert.Equal((false, "https://videos.example/futebol/falta.mp4"), (player.ProximoVideo, player.SourceUrl));
+            Assert.Equal((false, 2, "https://videos.example/futebol/falta.mp4"), (player.ProximoVideo, player.Movie.Id, player.SourceUrl));
 
             contagem = player.ExibirJanelaProxVideo();
             await Until(() => player.ProximoVideo);
-            Assert.Equal((3, "Próximo vídeo 10 seg."), (player.Movie.Id, player.Timer));
-            player.CancelarCommand.Execute(null);
+            player.IrCommand.Execute(null);
             await contagem;
-            Assert.Equal((false, "https://videos.example/futebol/falta.mp4"), (player.ProximoVideo, player.SourceUrl));
+            Assert.Equal((false, 3, "https://videos.example/futebol/praia.mp4"), (player.ProximoVideo, player.Movie.Id, player.SourceUrl));
 
             await player.ExibirJanelaProxVideo();
-            Assert.Equal((false, null, null), (player.ProximoVideo, player.Movie, player.ImagemProximoVideo));
+            await player.ExibirJanelaProxVideo();
+            Assert.Equal((false, 3, null), (player.ProximoVideo, player.Movie.Id, player.ImagemProximoVideo));
         }
     }
 }

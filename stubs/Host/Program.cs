@@ -42,6 +42,7 @@ namespace Host
   back                     the back button
   web                      the web view loads its address, following redirects
   facebook <id>            the Facebook sign-in (on LoginFacebookView) signs in with this Facebook id
+  facebook retorno         Facebook's sign-in page hands back to the app: the back end's Facebook details sign in
   played <seconds>         the video player reports the seconds played
   ended                    the video player reports the end of the video
   wait <seconds>           let time pass (countdowns)
@@ -178,7 +179,7 @@ namespace Host
                 case "facebook":
                     if (!(Platform.Screen is LoginFacebookView))
                         return "no Facebook sign-in on this screen";
-                    Fire(() => App.NavigateToProfile(arg));
+                    Fire(() => arg == "retorno" ? App.GetFacebookDetailsRetorno(App.usuarioService) : App.NavigateToProfile(arg));
                     return null;
                 case "played": case "ended":
                     var player = screen.Players.FirstOrDefault()?.viewModel;

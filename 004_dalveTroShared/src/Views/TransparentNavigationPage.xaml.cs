@@ -12,7 +12,7 @@ namespace dalveTro.Shared.Views
 
 		/// <summary>
 		/// Only this constructor subscribes. A page built with the parameterless one ignores
-		/// ToolbarColor, BackButtonVisible and ChangeToolbar.
+		/// ToolbarColor, BackButtonVisible and NavigationBarVisible.
 		/// </summary>
 		public TranspatentNavigationPage(Page root) : base(root)
         {
@@ -29,9 +29,9 @@ namespace dalveTro.Shared.Views
                 SetHasBackButton(this, visible);
             });
 
-            FormsToolkit.MessagingService.Current.Subscribe<bool>("ChangeToolbar", (page, visible) =>
+            FormsToolkit.MessagingService.Current.Subscribe<bool>("NavigationBarVisible", (page, visible) =>
             {
-                NavigationPage.SetHasNavigationBar(CurrentPage, visible);
+                NavigationPage.SetHasNavigationBar(this, visible);
             });
         }
 	}

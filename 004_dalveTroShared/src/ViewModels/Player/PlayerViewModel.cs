@@ -36,6 +36,8 @@ namespace dalveTro.Shared.ViewModels.Player
 
         public decimal tempoVideo;
 
+        Video _proximo;
+
         private bool _proximoVideo;
         public bool ProximoVideo
         {
@@ -159,12 +161,12 @@ namespace dalveTro.Shared.ViewModels.Player
         public async Task ExibirJanelaProxVideo()
         {
 
-            // Movie is replaced by the next video here, so IrAsync later plays this one's Url.
-            // Movie and App.User must be non-null on entry.
-            Movie = await _videoService.GetProximoVideo(Movie.Id, App.User.Id);
-            ImagemProximoVideo = Movie != null ? Movie.UrlBanner : null;
+            // The next video is only offered here; IrAsync makes it Movie and plays its Url, while
+            // Cancelar leaves Movie as it was. Movie and App.User must be non-null on entry.
+            _proximo = await _videoService.GetProximoVideo(Movie.Id, App.User.Id);
+            ImagemProximoVideo = _proximo != null ? _proximo.UrlBanner : null;
             await PararLoad();
-            if (Movie != null)
+            if (_proximo != null)
             {
                 ProximoVideo = true;
                 // Counts 10 down to 0, so the overlay shows eleven ticks about one second apart
@@ -237,6 +239,7 @@ namespace dalveTro.Shared.ViewModels.Player
             play = 1;
             Timer = "Iniciando...";
             ProximoVideo = false;
+            Movie = _proximo;
             SourceUrl = Movie.Url;
         }
 

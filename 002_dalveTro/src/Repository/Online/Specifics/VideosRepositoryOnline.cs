@@ -222,12 +222,10 @@ namespace dalveTro.Repository.Online.Specifics
             {
                 using (HttpClient ctx = _httpClient)
                 {
-                    // nomeDescricao is not escaped, so a value containing '&', '#' or spaces
-                    // changes the query string the server receives.
                     string stringUri = GetVideosPath + "?"
                         + "idCategoria=" + obj.idCategoria
                         + "&idUsuario=" + obj.idUsuario
-                        + "&nomeDescricao=" + obj.nomeDescricao
+                        + "&nomeDescricao=" + System.Uri.EscapeDataString(obj.nomeDescricao ?? string.Empty)
                         + "&largura=" + obj.largura
                         + "&altura=" + obj.altura;
 
