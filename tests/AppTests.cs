@@ -49,7 +49,7 @@ namespace dalveTro.Tests
         }
 
         [Fact]
-        public void Inicio_colours_the_bar_and_keeps_it_with_Entrar()
+        public void Inicio_keeps_its_bar_with_Entrar_and_bar_messages_reach_the_page_on_screen()
         {
             Start();
             var inicio = Platform.Screen;
@@ -58,6 +58,11 @@ namespace dalveTro.Tests
             Assert.Equal(Color.Black, navigation.BarBackgroundColor);
             Assert.True(NavigationPage.GetHasNavigationBar(inicio));
             Assert.Equal("Entrar", Assert.Single(inicio.ToolbarItems).Text);
+
+            FormsToolkit.MessagingService.Current.SendMessage("BackButtonVisible", false);
+            FormsToolkit.MessagingService.Current.SendMessage("NavigationBarVisible", false);
+            Assert.False(NavigationPage.GetHasBackButton(inicio));
+            Assert.False(NavigationPage.GetHasNavigationBar(inicio));
         }
     }
 }

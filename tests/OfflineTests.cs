@@ -26,14 +26,16 @@ namespace dalveTro.Tests
         {
             var repository = NewRepository();
             var one = repository.Insert(new Solicitacao { IdUsuario = 7, IdStatus = 1, Descricao = "sofá" });
-            var lazy = repository.Insert(new[] { new Solicitacao { IdStatus = 2 }, new Solicitacao { IdStatus = 3 } });
-            Assert.Single(repository.GetAll());
-            var many = lazy.ToList();
+            var many = new[] { new Solicitacao { IdStatus = 2 }, new Solicitacao { IdStatus = 3 } };
+            repository.Insert(many);
             Assert.Equal(3, repository.GetAll().Count());
 
             one.Descricao = "mesa";
             repository.Update(one);
             Assert.Equal("mesa", repository.GetById(one.Id).Descricao);
+            many[1].Descricao = "cama";
+            repository.Update(many);
+            Assert.Equal("cama", repository.GetById(many[1].Id).Descricao);
             Assert.Equal(7, repository.GetBy(s => s.Id == one.Id).Single().IdUsuario);
             Assert.Null(repository.GetById(999));
 

@@ -38,12 +38,14 @@ namespace dalveTro.Tests
         }
 
         [Theory]
-        [InlineData("", "davi@example.com", "davi123", "davi123", "Todos os campos devem estar preenchidos!")]
-        [InlineData("Davi", "davi@example.com", "davi123", "outra", "Senhas não conferem!")]
-        [InlineData("Davi", "ana@example.com", "davi123", "davi123", "Ops, algo deu errado!")]
-        public async Task Passo1Command_alerts_and_stays_on_a_form_it_cannot_send(string nome, string email, string senha, string confirmar, string alerta)
+        [InlineData("", "davi@example.com", "davi123", "davi123", null, "Todos os campos devem estar preenchidos!")]
+        [InlineData("Davi", "davi@example.com", "davi123", "davi123", "31/02/1990", "Data de nascimento inválida!")]
+        [InlineData("Davi", "davi@example.com", "davi123", "outra", null, "Senhas não conferem!")]
+        [InlineData("Davi", "ana@example.com", "davi123", "davi123", null, "Ops, algo deu errado!")]
+        public async Task Passo1Command_alerts_and_stays_on_a_form_it_cannot_send(string nome, string email, string senha, string confirmar, string nascimento, string alerta)
         {
             var cadastro = await Cadastro(nome, email, senha, confirmar);
+            cadastro.DataNascimento = nascimento;
 
             cadastro.Passo1Command.Execute(null);
 

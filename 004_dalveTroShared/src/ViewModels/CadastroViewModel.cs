@@ -144,8 +144,7 @@ namespace dalveTro.Shared.ViewModels
         /// </summary>
         public ICommand Passo1Command => new Command(Passo1Async);
         /// <summary>
-        /// Async void, so an exception from the service or the date conversion is not returned to
-        /// the caller.
+        /// Async void, so an exception from the service is not returned to the caller.
         /// </summary>
         async void Passo1Async()
         {
@@ -158,6 +157,10 @@ namespace dalveTro.Shared.ViewModels
                 string.IsNullOrWhiteSpace(CPF))
             {
                 await Application.Current.MainPage.DisplayAlert("Atenção!", "Todos os campos devem estar preenchidos!", "Ok");
+            }
+            else if (DataNascimento != null && !DateTime.TryParse(DataNascimento, out _))
+            {
+                await Application.Current.MainPage.DisplayAlert("Atenção!", "Data de nascimento inválida!", "Ok");
             }
             else if (Senha == ConfirmarSenha)
             {

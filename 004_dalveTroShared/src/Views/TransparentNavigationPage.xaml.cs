@@ -25,13 +25,12 @@ namespace dalveTro.Shared.Views
 
             FormsToolkit.MessagingService.Current.Subscribe<bool>("BackButtonVisible", (page, visible) =>
             {
-                // This targets the navigation page itself, not the page on top of its stack.
-                SetHasBackButton(this, visible);
+                SetHasBackButton(CurrentPage, visible);
             });
 
             FormsToolkit.MessagingService.Current.Subscribe<bool>("NavigationBarVisible", (page, visible) =>
             {
-                NavigationPage.SetHasNavigationBar(this, visible);
+                NavigationPage.SetHasNavigationBar(CurrentPage, visible);
             });
         }
 	}

@@ -169,14 +169,15 @@ namespace dalveTro.Repositories.Base
         /// <returns></returns>
         public virtual IEnumerable<TEntity> Insert(IEnumerable<TEntity> entities)
         {
-            // This is an iterator, so nothing is inserted until the result is enumerated. Each
-            // entity is inserted when it is reached. If enumeration stops early, the remaining
-            // entities are not inserted.
+            // Runs eagerly: every entity is inserted, one after another, before the list of them
+            // is returned.
+            var inserted = new List<TEntity>();
             foreach (var entity in entities)
             {
                 _connection.InsertAsync(entity).Wait();
-                yield return entity;
+                inserted.Add(entity);
             }
+            return inserted;
         }
 
         /// <summary>
@@ -186,12 +187,14 @@ namespace dalveTro.Repositories.Base
         /// <returns></returns>
         public virtual IEnumerable<TEntity> Update(IEnumerable<TEntity> entities)
         {
-            // Updates happen lazily, one per enumerated item, in the same way as the batch insert.
+            // Runs eagerly, in the same way as the batch insert.
+            var updated = new List<TEntity>();
             foreach (var entity in entities)
             {
                 _connection.UpdateAsync(entity).Wait();
-                yield return entity;
+                updated.Add(entity);
             }
+            return updated;
         }
 
         /// <summary>

@@ -50,8 +50,7 @@ namespace dalveTro.Repository.Online.Specifics
         {
             try
             {
-                // Disposes the shared _httpClient when the block exits, so this instance cannot
-                // make another call.
+                // Disposes this call's own client; each read of _httpClient builds a new one.
                 using (var ctx = this._httpClient)
                 {
                     var content = new StringContent(JsonConvert.SerializeObject(obj), Encoding.UTF8, "application/json");

@@ -49,8 +49,7 @@ namespace dalveTro.Repository.Online.Specifics
         {
             try
             {
-                // Disposes the shared _httpClient when the block exits, so a later poll on this
-                // instance fails and returns null.
+                // Disposes this call's own client; each read of _httpClient builds a new one.
                 using (var ctx = _httpClient)
                 {
                     var Path = this.GetAllPath + "/" + IdUsuario;

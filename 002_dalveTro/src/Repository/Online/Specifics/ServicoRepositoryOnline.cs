@@ -90,8 +90,7 @@ namespace dalveTro.Repository.Online.Specifics
 
             try
             {
-                // Disposes the shared client, like the other reading methods, so the instance
-                // cannot make another request afterwards.
+                // Disposes this call's own client, like the other reading methods.
                 using (HttpClient ctx = _httpClient)
                 {
                     string stringUri = GetAvaliacoesPendentesPath + "/" + id;

@@ -13,8 +13,8 @@ using dalveTro.Repository.Online.Contracts.Specifics;
 namespace dalveTro.Repository.Online.Specifics
 {
     /// <summary>
-    /// Repository for the video endpoints; all paths are relative, so the shared client is expected
-    /// to carry the API base address.
+    /// Repository for the video endpoints; all paths are relative, so the client is expected to
+    /// carry the API base address.
     /// </summary>
     public class VideosRepositoryOnline : RepositoryBaseOnline<Categoria>, IVideosRepositoryOnline
     {
@@ -161,8 +161,7 @@ namespace dalveTro.Repository.Online.Specifics
 
             try
             {
-                // Disposing this client also disposes the shared _httpClient field, so any later
-                // call on the same repository instance goes through a disposed client.
+                // Disposes this call's own client; each read of _httpClient builds a new one.
                 using (HttpClient ctx = _httpClient)
                 {
                     // Query values are appended without URL encoding, e.g. idVideo=5, idUsuario=7,
@@ -541,8 +540,8 @@ namespace dalveTro.Repository.Online.Specifics
         }
 
         /// <summary>
-        /// Unlike the readers above, this uses _httpClient without disposing it, returns false on a
-        /// non-success status, and rethrows failures as HttpRequestException.
+        /// Unlike the readers above, this returns false on a non-success status and rethrows
+        /// failures as HttpRequestException.
         /// </summary>
         public async Task<bool> SetFavoritos(Favoritos obj)
         {
@@ -550,7 +549,11 @@ namespace dalveTro.Repository.Online.Specifics
             {
                 StringContent conteudo = new StringContent(JsonConvert.SerializeObject(obj), Encoding.UTF8, "application/json");
 
-                HttpResponseMessage message = await _httpClient.PostAsync(SetFavoritosPath, conteudo);
+                HttpResponseMessage message;
+                using (HttpClient ctx = _httpClient)
+                {
+                    message = await ctx.PostAsync(SetFavoritosPath, conteudo);
+                }
 
                 if (message.IsSuccessStatusCode)
                 {
@@ -595,7 +598,11 @@ namespace dalveTro.Repository.Online.Specifics
             {
                 StringContent conteudo = new StringContent(JsonConvert.SerializeObject(obj), Encoding.UTF8, "application/json");
 
-                HttpResponseMessage message = await _httpClient.PostAsync(GravaAssistidoPath, conteudo);
+                HttpResponseMessage message;
+                using (HttpClient ctx = _httpClient)
+                {
+                    message = await ctx.PostAsync(GravaAssistidoPath, conteudo);
+                }
 
                 if (message.IsSuccessStatusCode)
                 {
@@ -634,7 +641,11 @@ namespace dalveTro.Repository.Online.Specifics
             {
                 StringContent conteudo = new StringContent(JsonConvert.SerializeObject(obj), Encoding.UTF8, "application/json");
 
-                HttpResponseMessage message = await _httpClient.PostAsync(SetRatingPath, conteudo);
+                HttpResponseMessage message;
+                using (HttpClient ctx = _httpClient)
+                {
+                    message = await ctx.PostAsync(SetRatingPath, conteudo);
+                }
 
                 if (message.IsSuccessStatusCode)
                 {

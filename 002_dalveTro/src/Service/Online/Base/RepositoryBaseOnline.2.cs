@@ -64,8 +64,7 @@ namespace dalveTro.Service.Online.Base
         {
             try
             {
-                // Only GetAll disposes the client it takes; the other methods read the property
-                // inline and leave disposal to the runtime.
+                // Every call disposes the client it takes once the response is in.
                 using (HttpClient _httpClient = this._httpClient)
                 {
                     HttpResponseMessage response;
@@ -113,7 +112,11 @@ namespace dalveTro.Service.Online.Base
             {
                 var url = string.Concat(GetByIdPath, "/", id);
 
-                HttpResponseMessage response = await _httpClient.GetAsync(url);
+                HttpResponseMessage response;
+                using (HttpClient _httpClient = this._httpClient)
+                {
+                    response = await _httpClient.GetAsync(url);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -151,7 +154,11 @@ namespace dalveTro.Service.Online.Base
                 var json = JsonConvert.SerializeObject(obj);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
 
-                HttpResponseMessage response = await _httpClient.PostAsync(PostPath, content);
+                HttpResponseMessage response;
+                using (HttpClient _httpClient = this._httpClient)
+                {
+                    response = await _httpClient.PostAsync(PostPath, content);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -189,7 +196,11 @@ namespace dalveTro.Service.Online.Base
                 var json = JsonConvert.SerializeObject(obj);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
 
-                HttpResponseMessage response = await _httpClient.PostAsync(PostPath, content);
+                HttpResponseMessage response;
+                using (HttpClient _httpClient = this._httpClient)
+                {
+                    response = await _httpClient.PostAsync(PostPath, content);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -227,7 +238,11 @@ namespace dalveTro.Service.Online.Base
                 var json = JsonConvert.SerializeObject(obj);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
 
-                HttpResponseMessage response = await _httpClient.PutAsync(PutPath, content);
+                HttpResponseMessage response;
+                using (HttpClient _httpClient = this._httpClient)
+                {
+                    response = await _httpClient.PutAsync(PutPath, content);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -261,7 +276,11 @@ namespace dalveTro.Service.Online.Base
                 var json = JsonConvert.SerializeObject(obj);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
 
-                HttpResponseMessage response = await _httpClient.PutAsync(PutPath, content);
+                HttpResponseMessage response;
+                using (HttpClient _httpClient = this._httpClient)
+                {
+                    response = await _httpClient.PutAsync(PutPath, content);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -298,7 +317,11 @@ namespace dalveTro.Service.Online.Base
             {
                 var url = string.Concat(DeletePath, "/", id);
 
-                HttpResponseMessage response = _httpClient.DeleteAsync(url).Result;
+                HttpResponseMessage response;
+                using (HttpClient _httpClient = this._httpClient)
+                {
+                    response = _httpClient.DeleteAsync(url).Result;
+                }
 
                 if (!response.IsSuccessStatusCode)
                 {

@@ -88,7 +88,11 @@ namespace dalveTro.Infra.Repository.Online.Specifics
             try
             {
 
-                var response = await _httpClient.PostAsync(PaymentSessionPath, null);
+                HttpResponseMessage response;
+                using (var ctx = _httpClient)
+                {
+                    response = await ctx.PostAsync(PaymentSessionPath, null);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -135,8 +139,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
         {
             try
             {
-                // The using disposes the shared _httpClient when the block exits, so later calls
-                // on this instance go to a disposed client.
+                // The using disposes this call's own client; each read of _httpClient builds a new one.
                 using (var ctx = _httpClient)
                 {
                     var path = this.UsuarioByIdpath + "/" + id;
@@ -176,7 +179,11 @@ namespace dalveTro.Infra.Repository.Online.Specifics
             try
             {
                 var content = new StringContent(JsonConvert.SerializeObject(obj), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync(LoginPath, content);
+                HttpResponseMessage response;
+                using (var ctx = _httpClient)
+                {
+                    response = await ctx.PostAsync(LoginPath, content);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -211,7 +218,11 @@ namespace dalveTro.Infra.Repository.Online.Specifics
             try
             {
                 var content = new StringContent(JsonConvert.SerializeObject(obj), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync(this.CadastroPath, content);
+                HttpResponseMessage response;
+                using (var ctx = _httpClient)
+                {
+                    response = await ctx.PostAsync(this.CadastroPath, content);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -285,7 +296,11 @@ namespace dalveTro.Infra.Repository.Online.Specifics
             try
             {
                 var content = new StringContent(JsonConvert.SerializeObject(user), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PutAsync(UpdateLocationPath, content);
+                HttpResponseMessage response;
+                using (var ctx = _httpClient)
+                {
+                    response = await ctx.PutAsync(UpdateLocationPath, content);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -387,7 +402,11 @@ namespace dalveTro.Infra.Repository.Online.Specifics
             try
             {
                 var content = new StringContent(JsonConvert.SerializeObject(obj), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync(RecuperarSenhaPath, content);
+                HttpResponseMessage response;
+                using (var ctx = _httpClient)
+                {
+                    response = await ctx.PostAsync(RecuperarSenhaPath, content);
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
