@@ -75,7 +75,7 @@ namespace dalveTro.Shared
 
             Hubs.Initialize();
 
-            Hubs.Desconectar = new Action(() => {
+            Hubs.Desconectar = () => {
 
                 // The alert and navigation touch the UI, so the hub callback is moved to the main
                 // thread.
@@ -89,7 +89,7 @@ namespace dalveTro.Shared
 
                 });
             
-            });
+            };
 		}
 
         /// <summary>

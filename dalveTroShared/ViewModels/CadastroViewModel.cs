@@ -23,7 +23,7 @@ namespace dalveTro.Shared.ViewModels
         private string _nome;
         private string _email;
         private string _senha;
-        private string _confiramrSenha;
+        private string _confirmarSenha;
         private string _dataNascimento;
         private int _generoSelected;
         private string _telefone;
@@ -65,10 +65,10 @@ namespace dalveTro.Shared.ViewModels
         }
         public string ConfirmarSenha
         {
-            get { return _confiramrSenha; }
+            get { return _confirmarSenha; }
             set
             {
-                _confiramrSenha = value;
+                _confirmarSenha = value;
                 OnPropertyChanged(nameof(ConfirmarSenha));
             }
         }

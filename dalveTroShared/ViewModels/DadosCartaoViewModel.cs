@@ -58,13 +58,13 @@ namespace dalveTro.Shared.ViewModels
             }
         }
 
-        private string _cPFTitular;
+        private string _cpfTitular;
         public string CPFTitular
         {
-            get { return _cPFTitular; }
+            get { return _cpfTitular; }
             set
             {
-                _cPFTitular = value;
+                _cpfTitular = value;
                 OnPropertyChanged(nameof(CPFTitular));
             }
         }
@@ -80,13 +80,13 @@ namespace dalveTro.Shared.ViewModels
             }
         }
 
-        private string _cVV;
+        private string _cvv;
         public string CVV
         {
-            get { return _cVV; }
+            get { return _cvv; }
             set
             {
-                _cVV = value;
+                _cvv = value;
                 OnPropertyChanged(nameof(CVV));
             }
         }
@@ -218,13 +218,13 @@ namespace dalveTro.Shared.ViewModels
             }
         }
 
-        private string _cEPCobranca;
+        private string _cepCobranca;
         public string CEPCobranca
         {
-            get { return _cEPCobranca; }
+            get { return _cepCobranca; }
             set
             {
-                _cEPCobranca = value;
+                _cepCobranca = value;
                 OnPropertyChanged(nameof(CEPCobranca));
             }
         }

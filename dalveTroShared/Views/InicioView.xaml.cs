@@ -32,7 +32,7 @@ namespace dalveTro.Shared.Views
 
             //Ocultar a barra de título padrão
             FormsToolkit.MessagingService.Current.SendMessage<bool>("ChangeToolbar", false);
-            FormsToolkit.MessagingService.Current.SendMessage<Color>("ToolbarColor", new Color(0f, 0f, 0f));
+            FormsToolkit.MessagingService.Current.SendMessage<Color>("ToolbarColor", Color.Black);
             // Only subscribers using InicioView as the sender type and the "modoRetrato" key
             // receive this.
             MessagingCenter.Send<InicioView>(this, "modoRetrato");

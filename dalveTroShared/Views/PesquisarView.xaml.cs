@@ -23,23 +23,22 @@ namespace dalveTro.Shared.Views
         }
         async void Pesquisar(object sender, EventArgs e)
         {
-            var oCoiso = e as TextChangedEventArgs;
+            var args = e as TextChangedEventArgs;
 
             // Empty text clears the list without searching.
-            if(oCoiso.NewTextValue == "")
+            if(args.NewTextValue == "")
             {
                 lista.BeginRefresh();
                 lista.ItemsSource = null;
                 lista.EndRefresh();
-            }else if(oCoiso.NewTextValue != oCoiso.OldTextValue)
+            }else if(args.NewTextValue != args.OldTextValue)
             {
-                var oItem = (Entry)sender;
-                var lViewModel = ((PesquisarViewModel)BindingContext);
+                var viewModel = (PesquisarViewModel)BindingContext;
                 lista.BeginRefresh();
-                lViewModel.PesquisarCommand.Execute(oCoiso.NewTextValue);
+                viewModel.PesquisarCommand.Execute(args.NewTextValue);
                 // The search goes on after Execute returns; the list's TwoWay binding to Videos shows
                 // its results once they are set.
-                lista.ItemsSource = lViewModel.Videos;
+                lista.ItemsSource = viewModel.Videos;
                 lista.EndRefresh();
             }
         }

@@ -9,22 +9,22 @@ namespace dalveTro.Shared.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class RetornoFacebook : ContentPage
 	{
-        private INavigationService navigationService;
+        private INavigationService _navigationService;
 
-        public RetornoFacebook(INavigationService _navigationService)
+        public RetornoFacebook(INavigationService navigationService)
         {
             InitializeComponent();
 
-            navigationService = _navigationService;
+            _navigationService = navigationService;
         }
-        public RetornoFacebook(string id, INavigationService _navigationService)
+        public RetornoFacebook(string id, INavigationService navigationService)
         {
             InitializeComponent();
-            navigationService = _navigationService;
+            _navigationService = navigationService;
 
             // Navigation starts here in the constructor and is not awaited, so it begins before
             // this page has appeared.
-            navigationService.NavigateToAsync<InicioViewModel>();
+            _navigationService.NavigateToAsync<InicioViewModel>();
         }
 
         protected override void OnAppearing()
