@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 namespace dalveTro.Service.Online.Specifics
 {
     /// <summary>
-    /// Service for Mensagem; the typed repository field is needed for Enviar and the per-job
+    /// Service for Mensagem; the typed repository field is needed for Enviar and the per-service
     /// GetAll, which the base type lacks.
     /// </summary>
     public class MensagemServiceOnline : ServiceBaseOnline<Mensagem>, IMensagemServiceOnline

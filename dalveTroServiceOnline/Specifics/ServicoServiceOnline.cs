@@ -28,7 +28,7 @@ namespace dalveTro.Service.Online.Specifics
         }
 
         /// <summary>
-        /// The result is whatever the repository reports for the job identified by IdServico.
+        /// The result is whatever the repository reports for the service identified by IdServico.
         /// </summary>
         public async Task<bool> FinalizarServico(int IdServico)
         {

@@ -54,12 +54,12 @@ namespace dalveTro.Service.Online.Specifics
         {
             try
             {
-                // The check throws only for a non-empty s. With s left empty, this method ends
-                // without throwing.
-                string s = string.Empty;
+                // The check throws only for a non-empty message. With it left empty, this method
+                // ends without throwing.
+                string validMessageFields = string.Empty;
 
-                if (!string.IsNullOrEmpty(s))
-                    throw new ConflictException(s);
+                if (!string.IsNullOrEmpty(validMessageFields))
+                    throw new ConflictException(validMessageFields);
             }
             catch (ConflictException conflictEx)
             {
@@ -77,9 +77,9 @@ namespace dalveTro.Service.Online.Specifics
                 // Items are checked in order and the first one that throws ends the loop, so later
                 // items go unchecked. A null sequence fails in foreach with
                 // NullReferenceException, which the catch below throws again as a plain Exception.
-                foreach (Solicitacao obja in obj)
+                foreach (Solicitacao solicitacao in obj)
                 {
-                    AddUpdateValidation(obja);
+                    AddUpdateValidation(solicitacao);
                 }
                 return true;
             }
@@ -104,11 +104,11 @@ namespace dalveTro.Service.Online.Specifics
                         throw new ConflictException("Lista sem elementos.");
 
                     //validação da entidade
-                    foreach (Solicitacao obj2 in obj)
+                    foreach (Solicitacao solicitacao in obj)
                     {
                         // Only an exception thrown by Verify can stop the delete here. Its return
                         // value does not change the result.
-                        NullHelper.Instance.Verify(obj2);
+                        NullHelper.Instance.Verify(solicitacao);
                     }
                 }
                 return true;

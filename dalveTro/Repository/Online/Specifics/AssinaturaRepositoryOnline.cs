@@ -63,8 +63,7 @@ namespace dalveTro.Repository.Online.Specifics
                         {
                             using (var readStream = new StreamReader(receiveStream))
                             {
-                                var retorno = JsonConvert.DeserializeObject<Assinatura>(readStream.ReadToEndAsync().Result);
-                                return retorno;
+                                return JsonConvert.DeserializeObject<Assinatura>(readStream.ReadToEndAsync().Result);
                             }
                         }
                     }

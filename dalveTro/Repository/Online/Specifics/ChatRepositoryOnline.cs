@@ -52,8 +52,8 @@ namespace dalveTro.Repository.Online.Specifics
                 // Disposes this call's own client; each read of _httpClient builds a new one.
                 using (var ctx = _httpClient)
                 {
-                    var Path = this.GetAllPath + "/" + IdUsuario;
-                    var response = await ctx.GetAsync(Path, cancelToken);
+                    var path = this.GetAllPath + "/" + IdUsuario;
+                    var response = await ctx.GetAsync(path, cancelToken);
 
                     if (response.IsSuccessStatusCode)
                     {
@@ -61,8 +61,7 @@ namespace dalveTro.Repository.Online.Specifics
                         {
                             using (var readStream = new StreamReader(receiveStream))
                             {
-                                var retorno = JsonConvert.DeserializeObject<IEnumerable<ChatContato>>(readStream.ReadToEndAsync().Result);
-                                return retorno;
+                                return JsonConvert.DeserializeObject<IEnumerable<ChatContato>>(readStream.ReadToEndAsync().Result);
                             }
                         }
                     }

@@ -54,8 +54,8 @@ namespace dalveTro.Repository.Online.Specifics
             {
                 using (var ctx = _httpClient)
                 {
-                    var Path = this.GetAllPath + "/" + IdServico;
-                    var response = await ctx.GetAsync(Path);
+                    var path = this.GetAllPath + "/" + IdServico;
+                    var response = await ctx.GetAsync(path);
 
                     if (response.IsSuccessStatusCode)
                     {
@@ -63,8 +63,7 @@ namespace dalveTro.Repository.Online.Specifics
                         {
                             using (var readStream = new StreamReader(receiveStream))
                             {
-                                var retorno = JsonConvert.DeserializeObject<IEnumerable<Mensagem>>(readStream.ReadToEndAsync().Result);
-                                return retorno;
+                                return JsonConvert.DeserializeObject<IEnumerable<Mensagem>>(readStream.ReadToEndAsync().Result);
                             }
                         }
                     }
@@ -110,8 +109,7 @@ namespace dalveTro.Repository.Online.Specifics
                         {
                             using (var readStream = new StreamReader(receiveStream))
                             {
-                                var retorno = JsonConvert.DeserializeObject<Mensagem>(readStream.ReadToEndAsync().Result);
-                                return retorno;
+                                return JsonConvert.DeserializeObject<Mensagem>(readStream.ReadToEndAsync().Result);
                             }
                         }
                     }

@@ -86,7 +86,7 @@ namespace dalveTro.Repository.Online.Specifics
         /// </summary>
         public async Task<IEnumerable<Servico>> GetAvaliacoesPendentesUsuario(int id)
         {
-            IEnumerable<Servico> Servico = null;
+            IEnumerable<Servico> servicos = null;
 
             try
             {
@@ -105,7 +105,7 @@ namespace dalveTro.Repository.Online.Specifics
                             {
                                 var resultado = reader.ReadToEndAsync().Result;
 
-                                Servico = JsonConvert.DeserializeObject<IEnumerable<Servico>>(resultado);
+                                servicos = JsonConvert.DeserializeObject<IEnumerable<Servico>>(resultado);
                             }
                         }
                     }
@@ -115,7 +115,7 @@ namespace dalveTro.Repository.Online.Specifics
                     }
                 }
 
-                return Servico;
+                return servicos;
             }
             catch (HttpRequestException)
             {

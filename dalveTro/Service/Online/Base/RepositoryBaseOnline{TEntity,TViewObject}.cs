@@ -65,10 +65,9 @@ namespace dalveTro.Service.Online.Base
             try
             {
                 // Every call disposes the client it takes once the response is in.
-                using (HttpClient _httpClient = this._httpClient)
+                using (HttpClient ctx = this._httpClient)
                 {
-                    HttpResponseMessage response;
-                    response = await _httpClient.GetAsync(GetAllPath);
+                    var response = await ctx.GetAsync(GetAllPath);
 
                     if (response.IsSuccessStatusCode)
                     {
@@ -113,9 +112,9 @@ namespace dalveTro.Service.Online.Base
                 var url = string.Concat(GetByIdPath, "/", id);
 
                 HttpResponseMessage response;
-                using (HttpClient _httpClient = this._httpClient)
+                using (HttpClient ctx = this._httpClient)
                 {
-                    response = await _httpClient.GetAsync(url);
+                    response = await ctx.GetAsync(url);
                 }
 
                 if (response.IsSuccessStatusCode)
@@ -155,9 +154,9 @@ namespace dalveTro.Service.Online.Base
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
 
                 HttpResponseMessage response;
-                using (HttpClient _httpClient = this._httpClient)
+                using (HttpClient ctx = this._httpClient)
                 {
-                    response = await _httpClient.PostAsync(PostPath, content);
+                    response = await ctx.PostAsync(PostPath, content);
                 }
 
                 if (response.IsSuccessStatusCode)
@@ -197,9 +196,9 @@ namespace dalveTro.Service.Online.Base
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
 
                 HttpResponseMessage response;
-                using (HttpClient _httpClient = this._httpClient)
+                using (HttpClient ctx = this._httpClient)
                 {
-                    response = await _httpClient.PostAsync(PostPath, content);
+                    response = await ctx.PostAsync(PostPath, content);
                 }
 
                 if (response.IsSuccessStatusCode)
@@ -239,9 +238,9 @@ namespace dalveTro.Service.Online.Base
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
 
                 HttpResponseMessage response;
-                using (HttpClient _httpClient = this._httpClient)
+                using (HttpClient ctx = this._httpClient)
                 {
-                    response = await _httpClient.PutAsync(PutPath, content);
+                    response = await ctx.PutAsync(PutPath, content);
                 }
 
                 if (response.IsSuccessStatusCode)
@@ -277,9 +276,9 @@ namespace dalveTro.Service.Online.Base
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
 
                 HttpResponseMessage response;
-                using (HttpClient _httpClient = this._httpClient)
+                using (HttpClient ctx = this._httpClient)
                 {
-                    response = await _httpClient.PutAsync(PutPath, content);
+                    response = await ctx.PutAsync(PutPath, content);
                 }
 
                 if (response.IsSuccessStatusCode)
@@ -318,9 +317,9 @@ namespace dalveTro.Service.Online.Base
                 var url = string.Concat(DeletePath, "/", id);
 
                 HttpResponseMessage response;
-                using (HttpClient _httpClient = this._httpClient)
+                using (HttpClient ctx = this._httpClient)
                 {
-                    response = _httpClient.DeleteAsync(url).Result;
+                    response = ctx.DeleteAsync(url).Result;
                 }
 
                 if (!response.IsSuccessStatusCode)

@@ -102,8 +102,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
                     {
                         using (var readStream = new StreamReader(receiveStream))
                         {
-                            var retorno = JsonConvert.DeserializeObject<string>(readStream.ReadToEndAsync().Result);
-                            return retorno;
+                            return JsonConvert.DeserializeObject<string>(readStream.ReadToEndAsync().Result);
                         }
                     }
                 }
@@ -151,8 +150,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
                         {
                             using (var readStream = new StreamReader(receiveStream))
                             {
-                                var retorno = JsonConvert.DeserializeObject<Usuario>(readStream.ReadToEndAsync().Result);
-                                return retorno;
+                                return JsonConvert.DeserializeObject<Usuario>(readStream.ReadToEndAsync().Result);
                             }
                         }
                     }
@@ -191,8 +189,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
                     {
                         using (var readStream = new StreamReader(receiveStream))
                         {
-                            var retorno = JsonConvert.DeserializeObject<Usuario>(readStream.ReadToEndAsync().Result);
-                            return retorno;
+                            return JsonConvert.DeserializeObject<Usuario>(readStream.ReadToEndAsync().Result);
                         }
                     }
                 }
@@ -230,8 +227,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
                     {
                         using (var readStream = new StreamReader(receiveStream))
                         {
-                            var retorno = JsonConvert.DeserializeObject<Usuario>(readStream.ReadToEndAsync().Result);
-                            return retorno;
+                            return JsonConvert.DeserializeObject<Usuario>(readStream.ReadToEndAsync().Result);
                         }
                     }
                 }
@@ -268,8 +264,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
                         {
                             using (var readStream = new StreamReader(receiveStream))
                             {
-                                var retorno = JsonConvert.DeserializeObject<FacebookDetails>(readStream.ReadToEndAsync().Result);
-                                return retorno;
+                                return JsonConvert.DeserializeObject<FacebookDetails>(readStream.ReadToEndAsync().Result);
                             }
                         }
                     }
@@ -308,8 +303,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
                     {
                         using (var readStream = new StreamReader(receiveStream))
                         {
-                            var retorno = JsonConvert.DeserializeObject<UserLocation>(readStream.ReadToEndAsync().Result);
-                            return retorno;
+                            return JsonConvert.DeserializeObject<UserLocation>(readStream.ReadToEndAsync().Result);
                         }
                     }
                 }
@@ -414,8 +408,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
                     {
                         using (var readStream = new StreamReader(receiveStream))
                         {
-                            var retorno = JsonConvert.DeserializeObject<CodigoVerificacao>(readStream.ReadToEndAsync().Result);
-                            return retorno;
+                            return JsonConvert.DeserializeObject<CodigoVerificacao>(readStream.ReadToEndAsync().Result);
                         }
                     }
                 }
@@ -451,8 +444,7 @@ namespace dalveTro.Infra.Repository.Online.Specifics
                         {
                             using (var readStream = new StreamReader(receiveStream))
                             {
-                                var retorno = JsonConvert.DeserializeObject<CodigoVerificacao>(readStream.ReadToEndAsync().Result);
-                                return retorno;
+                                return JsonConvert.DeserializeObject<CodigoVerificacao>(readStream.ReadToEndAsync().Result);
                             }
                         }
                     }
