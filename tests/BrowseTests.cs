@@ -22,7 +22,7 @@ namespace dalveTro.Tests
     public class BrowseTests
     {
         /// <summary>A new user, made paid by this test, signed in through App.IsAdimplente: Main on screen.</summary>
-        private static async Task<MainView> Main()
+        private static async Task<MainView> PaidUserOnMain()
         {
             AppTests.Start();
             var novo = await App.usuarioService.Cadastro(new Usuario { Nome = "Novo", Email = Guid.NewGuid() + "@example.com", Senha = "s1" });
@@ -33,7 +33,7 @@ namespace dalveTro.Tests
 
         private static async Task<PlayerViewModel> Player(Video video)
         {
-            await Main();
+            await PaidUserOnMain();
             await App.navigationService.NavigateToAsync<PlayerViewModel>(video);
             return (PlayerViewModel)Platform.Screen.BindingContext;
         }
@@ -48,7 +48,7 @@ namespace dalveTro.Tests
         [Fact]
         public async Task Main_shows_the_first_category_then_the_chosen_one_and_a_video_opens_the_player()
         {
-            var main = await Main();
+            var main = await PaidUserOnMain();
             var viewModel = (MainViewModel)main.BindingContext;
             Assert.Equal(new[] { "Futebol", "Vôlei", "Basquete" }, viewModel.Menu.Categorias.Select(c => c.Nome));
             Assert.Equal(new[] { 1, 2, 3 }, viewModel.Detail.Videos.Select(v => v.Id));
@@ -65,7 +65,7 @@ namespace dalveTro.Tests
         [Fact]
         public async Task Search_lists_matches_plays_one_clears_on_empty_text_and_Cancelar_goes_back()
         {
-            var main = await Main();
+            var main = await PaidUserOnMain();
             main.Detail.ToolbarItems.Single().Command.Execute(null);
             var pesquisar = Assert.IsType<PesquisarView>(Platform.Screen);
             var lista = pesquisar.FindByName<ListView>("lista");

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace dalveTro.Tests
 {
-    /// <summary>Jobs 6 to 8: requests, services and chat, through the services to the API stand-in.</summary>
+    /// <summary>Requests, services and chat, through the services to the API stand-in.</summary>
     public class SolicitacaoTests
     {
         private readonly SolicitacaoServiceOnline _solicitacao;
