@@ -10,7 +10,7 @@ namespace dalveTro.Repositories.Base
     using Xamarin.Forms;
 
     /// <summary>
-    /// RepositoryBaseOffline.
+    /// RepositoryOfflineBase.
     /// </summary>
     /// <typeparam name="TEntity"></typeparam>
     /// <typeparam name="TViewObject"></typeparam>
